@@ -80,7 +80,7 @@ public class BossAI : MonoBehaviour {
                 }
                 Animator anim;
                 anim = gameObject.GetComponent<Animator>();
-                if (vel.y <= 0.2f && vel.x <= 0.2f)
+                if (Mathf.Abs(vel.y) <= 0.2f && Mathf.Abs(vel.x) <= 0.2f)
                 {
                     anim.SetBool("BIsMoving", false);
                 }
