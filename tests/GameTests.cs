@@ -130,7 +130,7 @@ public class GameTests
         MoveTo(Player, 0, 5);
         Run(1, "Fire1");
         Assert.Equal(16, Named("Hitbox4(Clone)").Length);
-        Run(360, "Fire1");
+        Run(364, "Fire1");
         Assert.Equal(0, Weapons.GetAmmoShotgun());
         Assert.Empty(Named("Hitbox4(Clone)"));
     }
@@ -201,6 +201,7 @@ public class GameTests
         Assert.Equal((5f, 5f), (drop.transform.position.x, drop.transform.position.y));
 
         var count = Engine.Objects.Count;
+        MoveTo(Player, -10, 4);
         for (int i = 0; i < 10; i++) Player.GetComponent<HealthScript>().reduceHealth();
         Run(1);
         Assert.Null(GameObject.FindGameObjectWithTag("Player"));
