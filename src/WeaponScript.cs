@@ -211,9 +211,8 @@ public class WeaponScript : MonoBehaviour {
 
 			for(int k = 0; k < bullets; k++) {
 				if(curWep == 4) {
-					// dist is not reset per pellet, so shotgun pellet speeds drift as a random
-					// walk. Each pellet's speed builds on the one before.
-					dist += Random.Range(-0.02f,0.02f);
+					// Each shotgun pellet gets its own speed, 0.17 ± 0.02, and spread of ±30 degrees.
+					dist = 0.17f + Random.Range(-0.02f,0.02f);
 					dir = curDirection * 90 + Random.Range(-30f,30f);
 				}
 				var bullet = Instantiate(weapon, WeaponSprite.transform.position, Quaternion.Euler(new Vector3(0,0,dir - 180)));

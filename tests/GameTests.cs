@@ -128,8 +128,11 @@ public class GameTests
 
         Collect(8);
         MoveTo(Player, 0, 5);
+        Random.InitState(0);
         Run(1, "Fire1");
         Assert.Equal(16, Named("Hitbox4(Clone)").Length);
+        foreach (var pellet in Named("Hitbox4(Clone)").Select(p => p.GetComponent<Rigidbody2D>().velocity))
+            Assert.InRange(System.Math.Sqrt(pellet.x * pellet.x + pellet.y * pellet.y), 30 * 0.15 - 1e-4, 30 * 0.19 + 1e-4);
         Run(364, "Fire1");
         Assert.Equal(0, Weapons.GetAmmoShotgun());
         Assert.Empty(Named("Hitbox4(Clone)"));
