@@ -210,15 +210,16 @@ public class WeaponScript : MonoBehaviour {
 			bullets *= hasDD;
 
 			for(int k = 0; k < bullets; k++) {
+				float speed = dist;
 				if(curWep == 4) {
-					// Each shotgun pellet gets its own speed, 0.17 ± 0.02, and spread of ±30 degrees.
-					dist = 0.17f + Random.Range(-0.02f,0.02f);
+					// Each shotgun pellet's speed varies by up to 0.02 from dist, its heading by up to 30 degrees.
+					speed += Random.Range(-0.02f,0.02f);
 					dir = curDirection * 90 + Random.Range(-30f,30f);
 				}
 				var bullet = Instantiate(weapon, WeaponSprite.transform.position, Quaternion.Euler(new Vector3(0,0,dir - 180)));
-				// Speed is 30 × dist units per second along the facing. Pistol example: 30 × 0.2 =
+				// Speed is 30 × speed units per second along the facing. Pistol example: 30 × 0.2 =
 				// 6. For melee hitboxes with a negative dist, the hitbox travels backwards.
-				bullet.GetComponent<Rigidbody2D>().velocity = new Vector2(30 * dist * Mathf.Cos(dir * Mathf.Deg2Rad), 30 * dist * Mathf.Sin(dir * Mathf.Deg2Rad));
+				bullet.GetComponent<Rigidbody2D>().velocity = new Vector2(30 * speed * Mathf.Cos(dir * Mathf.Deg2Rad), 30 * speed * Mathf.Sin(dir * Mathf.Deg2Rad));
 				
 				// Lifetime is wepTime steps, read as sixtieths of a second. Pistol: 60 / 60 = 1
 				// second.
