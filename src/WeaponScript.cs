@@ -1,4 +1,4 @@
-using System.Collections; using System.Collections.Generic; using UnityEngine;
+using UnityEngine;
 
 public class WeaponScript : MonoBehaviour {
 	public Sprite Fist;
@@ -32,7 +32,7 @@ public class WeaponScript : MonoBehaviour {
 	private int ammoShotgun;
 	private int ammoStars;
 
-	private int hasDD;
+	private int damageMultiplier;
 
 	private int wep0Time = 16;
 	private int wep1Time = 12;
@@ -68,7 +68,7 @@ public class WeaponScript : MonoBehaviour {
 		ammoPistol = 0;
 		ammoShotgun = 0;
 		ammoStars = 0;
-		hasDD = 1;
+		damageMultiplier = 1;
 		weaponOffset = baseWeaponOffset;
 
 		// The seed only takes values 0 to 59, so runs started in the same second of a minute share
@@ -100,7 +100,7 @@ public class WeaponScript : MonoBehaviour {
 			else if(curDirection == 1) {pos.y = pos.y + (2 * baseWeaponOffset); }
 			else if(curDirection == 2) {pos.x = pos.x - (2 * baseWeaponOffset); }
 			else if(curDirection == 3) {pos.y = pos.y - (2 * baseWeaponOffset); }
-			var weapon = Instantiate(Wall, pos, Quaternion.Euler(new Vector3(0,0,dir - 180)));
+			Instantiate(Wall, pos, Quaternion.Euler(new Vector3(0,0,dir - 180)));
 			numBricks -= bricksForWall;
 			// The 60-step cooldown stops a held button from spending all bricks at once.
 			brickCD = 60;
@@ -161,9 +161,9 @@ public class WeaponScript : MonoBehaviour {
 				// During the first half of a swing the weapon moves outward by dist each step, and
 				// in the second half it moves back. Fist example: 16 steps, 8 out and 8 back, peak
 				// offset 0.6 + 8 × 0.045 = 0.96.
-				weaponOffset -= -dist;
+				weaponOffset += dist;
 			} else {
-				weaponOffset += -dist;
+				weaponOffset -= dist;
 			}
 			attackTime--;
 		} else if(Input.GetAxis("Fire1") != 0) {
@@ -205,9 +205,9 @@ public class WeaponScript : MonoBehaviour {
 				bullets = 4;
 			}
 
-			// hasDD starts at 1 and each DoubleDamage pickup adds 1, so it multiplies the
-			// projectile count. After two pickups the shotgun fires 8 × 3 = 24 pellets.
-			bullets *= hasDD;
+			// damageMultiplier starts at 1 and each DoubleDamage pickup adds 1, so it multiplies
+			// the projectile count. After two pickups the shotgun fires 8 × 3 = 24 pellets.
+			bullets *= damageMultiplier;
 
 			for(int k = 0; k < bullets; k++) {
 				float speed = dist;
@@ -288,8 +288,7 @@ public class WeaponScript : MonoBehaviour {
 
 		// The weapon sprite sits weaponOffset units from the player along the facing axis.
 		// Direction codes are 0 right, 1 up, 2 left, 3 down.
-		Vector3 spritePos = this.transform.position;
-		pos.x = spritePos.x + weaponOffset * xOffset;
+		pos.x = this.transform.position.x + weaponOffset * xOffset;
 		pos.y = this.transform.position.y + weaponOffset * yOffset;
 
 		WeaponSprite.transform.position = pos;
@@ -386,7 +385,7 @@ public class WeaponScript : MonoBehaviour {
 			numBricks ++;
 		} else if(coll.gameObject.tag == "DoubleDamage"){
 			Destroy(coll.gameObject);
-			hasDD ++;
+			damageMultiplier ++;
 		} else if(coll.gameObject.tag == "SpeedUp"){
 			Destroy(coll.gameObject);
 			// Each speed pickup adds 1.2 to the multiplier. It does not multiply it.
