@@ -110,20 +110,18 @@ public class BossAI : MonoBehaviour {
         {
             // accuracy is a spread in degrees. With 60, a player at 170° gives a heading anywhere
             // from 110° to 230°.
-            float Angle = (GetAngleToTargetDeg(target) + Random.Range(-1f * accuracy, accuracy)) % 360;
-            GetComponent<Rigidbody2D>().velocity = new Vector2(MoveSpeed * Mathf.Cos(Angle * Mathf.Deg2Rad), MoveSpeed * Mathf.Sin(Angle * Mathf.Deg2Rad));
+            float angle = (GetAngleToTargetDeg(target) + Random.Range(-accuracy, accuracy)) % 360;
+            GetComponent<Rigidbody2D>().velocity = new Vector2(MoveSpeed * Mathf.Cos(angle * Mathf.Deg2Rad), MoveSpeed * Mathf.Sin(angle * Mathf.Deg2Rad));
         }
     }
 
     private void ShootTowardsPlayer()
     {
-        float angle;
         GameObject target;
         target = GameObject.FindGameObjectWithTag("Player");
         if (target)
         {
-            float Angle = GetAngleToTargetDeg(target);
-            angle = Angle % 360;
+            float angle = GetAngleToTargetDeg(target) % 360;
             // Rotating by angle - 90 turns the bullet's local up axis toward the target.
             GameObject bullet = Instantiate(Bullet, this.transform.position, Quaternion.Euler(new Vector3(0, 0, angle - 90)));
             bullet.GetComponent<Rigidbody2D>().velocity = new Vector2(BulletSpeed * Mathf.Cos(angle * Mathf.Deg2Rad), BulletSpeed * Mathf.Sin(angle * Mathf.Deg2Rad));

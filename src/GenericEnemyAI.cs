@@ -54,7 +54,6 @@ public class GenericEnemyAI : MonoBehaviour {
 
     private void Shoot()
     {
-        float angle;
         GameObject target;
         target = GameObject.FindGameObjectWithTag("Player");
         if (target)
@@ -63,8 +62,7 @@ public class GenericEnemyAI : MonoBehaviour {
             targetDir = target.gameObject.transform.position;
             targetDir.x = targetDir.x - (this.transform.position).x;
             targetDir.y = targetDir.y - (this.transform.position).y;
-            float Angle = Mathf.Atan2(targetDir.y, targetDir.x) * Mathf.Rad2Deg;
-            angle = Angle % 360;
+            float angle = (Mathf.Atan2(targetDir.y, targetDir.x) * Mathf.Rad2Deg) % 360;
             // Same rotation rule as the boss: local up faces the target.
             GameObject bullet = Instantiate(Bullet, this.transform.position, Quaternion.Euler(new Vector3(0, 0, angle - 90)));
             bullet.GetComponent<Rigidbody2D>().velocity = new Vector2(BulletSpeed * Mathf.Cos(angle * Mathf.Deg2Rad), BulletSpeed * Mathf.Sin(angle * Mathf.Deg2Rad));

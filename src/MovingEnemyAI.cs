@@ -78,13 +78,11 @@ public class MovingEnemyAI : MonoBehaviour {
 
     private void MoveToPlayer()
     {
-        float angle;
         GameObject target;
         target = GameObject.FindGameObjectWithTag("Player");
         if (target)
         {
-            float Angle = GetAngleToTargetDeg(target);
-            angle = Angle % 360;
+            float angle = GetAngleToTargetDeg(target) % 360;
             // Heads straight at the player at 4 units per second.
             GetComponent<Rigidbody2D>().velocity = new Vector2(MoveSpeed * Mathf.Cos(angle * Mathf.Deg2Rad), MoveSpeed * Mathf.Sin(angle * Mathf.Deg2Rad));
         }
