@@ -11,13 +11,13 @@ public class MovingEnemyAI : MonoBehaviour {
     /// <summary>
     /// One cooldown serves both contact damage and chasing.
     /// </summary>
-    int timeToShoot = 120;
+    int timeToAttack = 120;
     float MoveSpeed = 4.0f;
 
     // Use this for initialization
     void Start()
     {
-        attackTime = timeToShoot;
+        attackTime = timeToAttack;
     }
 
     // Update is called once per frame
@@ -104,7 +104,7 @@ public class MovingEnemyAI : MonoBehaviour {
         if (coll.gameObject.tag == "Player" && attackTime <= 0)
         {
             coll.gameObject.GetComponent<HealthScript>().reduceHealth();
-            attackTime = timeToShoot;
+            attackTime = timeToAttack;
         }
 
     }
